@@ -1,0 +1,9 @@
+using System;
+
+namespace Social
+{
+	public class TwoFactorAuthorizationCancelledException : Exception
+	{
+		
+	}
+}
