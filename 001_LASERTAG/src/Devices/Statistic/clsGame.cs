@@ -7,7 +7,6 @@ using System.Windows;
 using System.Windows.Threading;
 using System.Xml;
 using System.Xml.Serialization;
-using BaseExtentionLibrary.WPF.Dialogs;
 using LASERTAG.Models;
 using LASERTAG.Pages;
 namespace LASERTAG.Devices.Statistic

@@ -85,7 +85,7 @@ namespace LASERTAG.Devices
         public double MinValue { get; set; }
         public double MaxValue { get; set; }
         public double Increment { get; protected set; }
-        public RangeDeviceParam(ParamType paramType, int Number, byte Address, string Name, string Title, double DefValue, double minValue, double maxValue, double Increment = 1, bool IsInSets = true, bool IsWord = false)
+        public RangeDeviceParam(ParamType paramType, int Number, byte Address, string Name, string Title, double DefValue, double minValue = 0, double maxValue = 255, double Increment = 1, bool IsInSets = true, bool IsWord = false)
             : base(paramType, Number, Address, Name, Title, DefValue, IsInSets, IsWord)
         {
             MinValue = minValue;

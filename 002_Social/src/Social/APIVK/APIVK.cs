@@ -7,13 +7,10 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
 using VkNet;
-using VkNet.Abstractions;
 using VkNet.Enums.Filters;
 using VkNet.Model;
 using VkNet.Model.Attachments;
-using VkNet.Model.Exceptions;
 using VkNet.Model.RequestParams;
-using VkNet.Utils.AntiCaptcha;
 using Application = System.Windows.Application;
 
 namespace Social

@@ -4,7 +4,7 @@ namespace LASERTAG.Devices {
         public System.Func<CommandDeviceParam, bool, byte[]> Answer;
 
         public CommandDeviceParam(ParamType paramType, int Number, byte Address, string Name, string Title,
-                                  double DefValue, double minValue, double maxValue, double Increment) :
+                                  double DefValue, double minValue = 0, double maxValue = 255, double Increment = 1) :
                                                     base(paramType, Number, Address, Name, Title, DefValue, minValue, maxValue, Increment) {
 
         }

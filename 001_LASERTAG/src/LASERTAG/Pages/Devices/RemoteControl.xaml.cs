@@ -11,7 +11,7 @@ namespace LASERTAG.Pages.Devices
 {
     using Devices = LASERTAG.Devices;
 
-    public partial class RemoteControl : LASERTAG.CustomPage
+    public partial class RemoteControl : CustomPage
     {
      
         protected Devices.Command[] _cmds = { commands[2], commands[38], commands[39], commands[13], commands[2], commands[26], commands[27], commands[42] };

@@ -9,7 +9,7 @@ namespace LASERTAG.Pages.Devices
 {
     using Devices = LASERTAG.Devices;
 
-    public partial class Tank : LASERTAG.CustomPage
+    public partial class Tank : CustomPage
     {
         #region GUI relation
         // GUI relation

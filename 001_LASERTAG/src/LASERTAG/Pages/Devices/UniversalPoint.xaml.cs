@@ -1,6 +1,4 @@
-using LASERTAG.Database;
 using LASERTAG.Devices;
-using LASERTAG.Medals.Achievement;
 using LASERTAG.Properties;
 using System;
 using System.Collections.Generic;

@@ -1,7 +1,6 @@
 using BaseExtentionLibrary;
 using BaseExtentionLibrary.Extentions;
 using Facebook;
-using InTheHand.Net.Bluetooth;
 using LASERTAG.Devices.Statistic;
 using LASERTAG.Social;
 using MahApps.Metro.Controls.Dialogs;
@@ -16,6 +15,8 @@ using System.Windows.Navigation;
 
 namespace LASERTAG.Pages.Statistic
 {
+    using Devices = LASERTAG.Devices;
+
     /// <summary>
     /// Логика взаимодействия для Facebook.xaml
     /// </summary>

@@ -5392,5 +5392,89 @@ namespace LASERTAG.Properties {
                 return ResourceManager.GetString("Zombie", resourceCulture);
             }
         }
+        
+        public static string ScenarioContactLess_HoldTime {
+            get {
+                return ResourceManager.GetString("ScenarioContactLess_HoldTime", resourceCulture);
+            }
+        }
+        
+        public static string ScenarioContactLess_ImpulsesCount {
+            get {
+                return ResourceManager.GetString("ScenarioContactLess_ImpulsesCount", resourceCulture);
+            }
+        }
+        
+        public static string ScenarioContactLess_Interval {
+            get {
+                return ResourceManager.GetString("ScenarioContactLess_Interval", resourceCulture);
+            }
+        }
+        
+        public static string ScenarioContactLess_RadiationDelay {
+            get {
+                return ResourceManager.GetString("ScenarioContactLess_RadiationDelay", resourceCulture);
+            }
+        }
+        
+        public static string ScenarioPeriodic_HP {
+            get {
+                return ResourceManager.GetString("ScenarioPeriodic_HP", resourceCulture);
+            }
+        }
+        
+        public static string ScenarioPeriodic_ImpulsesCount {
+            get {
+                return ResourceManager.GetString("ScenarioPeriodic_ImpulsesCount", resourceCulture);
+            }
+        }
+        
+        public static string ScenarioPeriodic_Interval {
+            get {
+                return ResourceManager.GetString("ScenarioPeriodic_Interval", resourceCulture);
+            }
+        }
+        
+        public static string ScenarioPeriodic_Owner {
+            get {
+                return ResourceManager.GetString("ScenarioPeriodic_Owner", resourceCulture);
+            }
+        }
+        
+        public static string ScenarioPeriodic_RegenerationDelay {
+            get {
+                return ResourceManager.GetString("ScenarioPeriodic_RegenerationDelay", resourceCulture);
+            }
+        }
+        
+        public static string ScenarioPeriodic_RegenerationSpeed {
+            get {
+                return ResourceManager.GetString("ScenarioPeriodic_RegenerationSpeed", resourceCulture);
+            }
+        }
+        
+        public static string UniversalPoint_ScenarioNumberCaption {
+            get {
+                return ResourceManager.GetString("UniversalPoint_ScenarioNumberCaption", resourceCulture);
+            }
+        }
+        
+        public static string ttNumberOfPulsesCaption {
+            get {
+                return ResourceManager.GetString("ttNumberOfPulsesCaption", resourceCulture);
+            }
+        }
+        
+        public static string ttOperatingModeCaption {
+            get {
+                return ResourceManager.GetString("ttOperatingModeCaption", resourceCulture);
+            }
+        }
+        
+        public static string ttSendingFrequencyCaption {
+            get {
+                return ResourceManager.GetString("ttSendingFrequencyCaption", resourceCulture);
+            }
+        }
     }
 }

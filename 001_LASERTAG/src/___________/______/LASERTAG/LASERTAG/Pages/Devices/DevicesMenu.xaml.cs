@@ -3,7 +3,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using LASERTAG.Pages;
 using LASERTAG.Pages.Devices;
-using LASERTAG.Pages.BeautySalon;
 using MahApps.Metro.Controls;
 
 namespace LASERTAG.Pages.Devices

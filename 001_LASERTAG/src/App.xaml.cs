@@ -1,0 +1,8 @@
+using System.Windows;
+
+namespace LASERTAG
+{
+    public partial class App : Application
+    {
+    }
+}

@@ -1,0 +1,156 @@
+// Stand-in for VkNet (not served): only the members the Social app calls.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+using Newtonsoft.Json.Linq;
+using VkNet.Model.Attachments;
+using VkNet.Model.RequestParams;
+
+namespace VkNet.Model
+{
+    public class VkAccountMethods
+    {
+        private readonly VkRequester _requester;
+
+        internal VkAccountMethods(VkRequester requester)
+        {
+            _requester = requester;
+        }
+
+        /// <summary>account.getProfileInfo: the parsed profile object.</summary>
+        public Task<JToken> GetProfileInfoAsync()
+        {
+            return _requester.CallAsync("account.getProfileInfo");
+        }
+    }
+
+    public class VkUtilsMethods
+    {
+        private readonly VkRequester _requester;
+
+        internal VkUtilsMethods(VkRequester requester)
+        {
+            _requester = requester;
+        }
+
+        /// <summary>utils.resolveScreenName: Id is null when the name is unknown.</summary>
+        public ResolvedScreenName ResolveScreenName(string screenName)
+        {
+            var response = _requester.Call("utils.resolveScreenName", new Dictionary<string, string> { ["screen_name"] = screenName?.Trim() });
+            var found = response as JObject;
+            return new ResolvedScreenName
+            {
+                Id = (long?)found?["object_id"],
+                Type = (string)found?["type"],
+            };
+        }
+    }
+
+    public class VkPhotoMethods
+    {
+        private readonly VkRequester _requester;
+
+        internal VkPhotoMethods(VkRequester requester)
+        {
+            _requester = requester;
+        }
+
+        /// <summary>photos.getWallUploadServer.</summary>
+        public VkUploadServer GetWallUploadServer()
+        {
+            return VkUploadServer.From(_requester.Call("photos.getWallUploadServer"));
+        }
+
+        /// <summary>photos.saveWallPhoto with the server, photo and hash the upload server returned.</summary>
+        public List<Photo> SaveWallPhoto(string response, ulong? userId)
+        {
+            var upload = VkRequester.ParseUpload(response);
+            var photo = (string)upload["photo"];
+            if (string.IsNullOrEmpty(photo) || photo == "[]")
+            {
+                throw new Exception("photos.saveWallPhoto: the upload server kept no photo");
+            }
+            var parameters = new Dictionary<string, string>
+            {
+                ["server"] = (string)upload["server"],
+                ["photo"] = photo,
+                ["hash"] = (string)upload["hash"],
+                ["user_id"] = userId?.ToString(),
+            };
+            return _requester.Call("photos.saveWallPhoto", parameters)
+                .Select(item => new Photo { Id = (long?)item["id"], OwnerId = (long?)item["owner_id"] })
+                .ToList();
+        }
+    }
+
+    public class VkDocsMethods
+    {
+        private readonly VkRequester _requester;
+
+        internal VkDocsMethods(VkRequester requester)
+        {
+            _requester = requester;
+        }
+
+        /// <summary>docs.getWallUploadServer.</summary>
+        public VkUploadServer GetWallUploadServer()
+        {
+            return VkUploadServer.From(_requester.Call("docs.getWallUploadServer"));
+        }
+
+        /// <summary>docs.save with the "file" the upload server returned.</summary>
+        public List<Attachment> Save(string file, string title)
+        {
+            var upload = VkRequester.ParseUpload(file);
+            var parameters = new Dictionary<string, string>
+            {
+                ["file"] = (string)upload["file"] ?? throw new Exception("docs.save: the upload answer has no file"),
+                ["title"] = title,
+            };
+            var response = _requester.Call("docs.save", parameters);
+            // Version 5.131 answers {type, doc}; older versions answered a plain array of documents.
+            var docs = response is JObject typed ? new[] { typed[(string)typed["type"] ?? "doc"] } : response.ToArray();
+            return docs
+                .Where(doc => doc is JObject)
+                .Select(doc => new Attachment
+                {
+                    Instance = new Document
+                    {
+                        Id = (long?)doc["id"],
+                        OwnerId = (long?)doc["owner_id"],
+                        Title = (string)doc["title"],
+                        Url = (string)doc["url"],
+                    },
+                })
+                .ToList();
+        }
+    }
+
+    public class VkWallMethods
+    {
+        private readonly VkRequester _requester;
+
+        internal VkWallMethods(VkRequester requester)
+        {
+            _requester = requester;
+        }
+
+        /// <summary>wall.post: returns the new post's id.</summary>
+        public long Post(WallPostParams @params)
+        {
+            if (@params == null)
+            {
+                throw new ArgumentNullException(nameof(@params));
+            }
+            var attachments = @params.Attachments?.Where(a => a != null).Select(a => a.ToString()).ToList();
+            var parameters = new Dictionary<string, string>
+            {
+                ["owner_id"] = @params.OwnerId?.ToString(),
+                ["message"] = @params.Message,
+                ["attachments"] = attachments != null && attachments.Count > 0 ? string.Join(",", attachments) : null,
+            };
+            return (long)_requester.Call("wall.post", parameters)["post_id"];
+        }
+    }
+}
