@@ -46,7 +46,7 @@ namespace Facebook
                 {
                     if (pair.Value is FacebookMediaStream media)
                     {
-                        var stream = media.GetValue() ?? throw new ArgumentException("The media stream for '" + pair.Key + "' has no value.");
+                        var stream = media.GetValue();
                         var buffer = new System.IO.MemoryStream();
                         stream.CopyTo(buffer);
                         var part = new ByteArrayContent(buffer.ToArray());

@@ -66,15 +66,10 @@ namespace VkNet.Model
         public List<Photo> SaveWallPhoto(string response, ulong? userId)
         {
             var upload = VkRequester.ParseUpload(response);
-            var photo = (string)upload["photo"];
-            if (string.IsNullOrEmpty(photo) || photo == "[]")
-            {
-                throw new Exception("photos.saveWallPhoto: the upload server kept no photo");
-            }
             var parameters = new Dictionary<string, string>
             {
                 ["server"] = (string)upload["server"],
-                ["photo"] = photo,
+                ["photo"] = (string)upload["photo"],
                 ["hash"] = (string)upload["hash"],
                 ["user_id"] = userId?.ToString(),
             };
@@ -105,25 +100,19 @@ namespace VkNet.Model
             var upload = VkRequester.ParseUpload(file);
             var parameters = new Dictionary<string, string>
             {
-                ["file"] = (string)upload["file"] ?? throw new Exception("docs.save: the upload answer has no file"),
+                ["file"] = (string)upload["file"],
                 ["title"] = title,
             };
             var response = _requester.Call("docs.save", parameters);
-            // Version 5.131 answers {type, doc}; older versions answered a plain array of documents.
-            var docs = response is JObject typed ? new[] { typed[(string)typed["type"] ?? "doc"] } : response.ToArray();
-            return docs
-                .Where(doc => doc is JObject)
-                .Select(doc => new Attachment
+            // Version 5.131 answers {type, doc}
+            var doc = response["doc"];
+            return new List<Attachment>
+            {
+                new Attachment
                 {
-                    Instance = new Document
-                    {
-                        Id = (long?)doc["id"],
-                        OwnerId = (long?)doc["owner_id"],
-                        Title = (string)doc["title"],
-                        Url = (string)doc["url"],
-                    },
-                })
-                .ToList();
+                    Instance = new Document { Id = (long?)doc["id"], OwnerId = (long?)doc["owner_id"], Title = (string)doc["title"], Url = (string)doc["url"] }
+                }
+            };
         }
     }
 
@@ -139,10 +128,6 @@ namespace VkNet.Model
         /// <summary>wall.post: returns the new post's id.</summary>
         public long Post(WallPostParams @params)
         {
-            if (@params == null)
-            {
-                throw new ArgumentNullException(nameof(@params));
-            }
             var attachments = @params.Attachments?.Where(a => a != null).Select(a => a.ToString()).ToList();
             var parameters = new Dictionary<string, string>
             {

@@ -57,11 +57,11 @@ namespace VkNet.Model
         /// <summary>Parses an upload server's JSON answer, throwing its "error" if it has one.</summary>
         public static JObject ParseUpload(string uploadAnswer)
         {
-            var json = JObject.Parse(uploadAnswer ?? throw new ArgumentNullException(nameof(uploadAnswer)));
+            var json = JObject.Parse(uploadAnswer);
             var error = json["error"];
             if (error != null)
             {
-                throw new Exception(error.Type == JTokenType.Object ? (string)error["error_msg"] ?? error.ToString() : error.ToString());
+                throw new Exception(error.ToString());
             }
             return json;
         }

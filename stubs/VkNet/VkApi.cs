@@ -32,10 +32,6 @@ namespace VkNet
         /// <summary>Stores the token; the first real call validates it.</summary>
         public Task AuthorizeAsync(ApiAuthParams @params)
         {
-            if (@params == null)
-            {
-                throw new ArgumentNullException(nameof(@params));
-            }
             _requester.AccessToken = @params.AccessToken;
             return Task.CompletedTask;
         }

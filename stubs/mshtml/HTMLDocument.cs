@@ -5,17 +5,7 @@ namespace mshtml
     /// <summary>An HTML document holding one root element.</summary>
     public class HTMLDocument
     {
-        public HTMLDocument()
-            : this(new IHTMLElement())
-        {
-        }
-
-        public HTMLDocument(IHTMLElement documentElement)
-        {
-            this.documentElement = documentElement ?? new IHTMLElement();
-        }
-
-        public IHTMLElement documentElement { get; }
+        public IHTMLElement documentElement { get; } = new IHTMLElement();
     }
 
     /// <summary>An element whose markup can be read and replaced.</summary>
