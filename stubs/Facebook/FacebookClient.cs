@@ -1,6 +1,5 @@
 // Stand-in for the Facebook C# SDK (not served): only the members LASERTAG calls.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
@@ -24,9 +23,7 @@ namespace Facebook
         public async Task<object> GetTaskAsync(string path, object parameters = null)
         {
             var values = WithToken(ToDictionary(parameters));
-            var query = string.Join("&", values
-                .Where(p => !(p.Value is FacebookMediaStream))
-                .Select(p => Uri.EscapeDataString(p.Key) + "=" + Uri.EscapeDataString(ToText(p.Value))));
+            var query = string.Join("&", values.Select(p => Uri.EscapeDataString(p.Key) + "=" + Uri.EscapeDataString(ToText(p.Value))));
             var url = BuildUrl(path);
             if (query.Length > 0)
             {
@@ -50,8 +47,8 @@ namespace Facebook
                         var buffer = new System.IO.MemoryStream();
                         stream.CopyTo(buffer);
                         var part = new ByteArrayContent(buffer.ToArray());
-                        part.Headers.ContentType = new MediaTypeHeaderValue(media.ContentType ?? "application/octet-stream");
-                        content.Add(part, pair.Key, media.FileName ?? pair.Key);
+                        part.Headers.ContentType = new MediaTypeHeaderValue(media.ContentType);
+                        content.Add(part, pair.Key, media.FileName);
                     }
                     else
                     {
@@ -112,14 +109,6 @@ namespace Facebook
             {
                 case string text:
                     return text;
-                case bool flag:
-                    return flag ? "true" : "false";
-                case IFormattable formattable:
-                    return formattable.ToString(null, CultureInfo.InvariantCulture);
-                case JToken token:
-                    return token.ToString(Formatting.None);
-                case IEnumerable list when !(value is IDictionary):
-                    return string.Join(",", list.Cast<object>().Select(ToText));
                 default:
                     return JsonConvert.SerializeObject(value);
             }

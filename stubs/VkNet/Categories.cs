@@ -37,12 +37,11 @@ namespace VkNet.Model
         /// <summary>utils.resolveScreenName: Id is null when the name is unknown.</summary>
         public ResolvedScreenName ResolveScreenName(string screenName)
         {
-            var response = _requester.Call("utils.resolveScreenName", new Dictionary<string, string> { ["screen_name"] = screenName?.Trim() });
+            var response = _requester.Call("utils.resolveScreenName", new Dictionary<string, string> { ["screen_name"] = screenName });
             var found = response as JObject;
             return new ResolvedScreenName
             {
                 Id = (long?)found?["object_id"],
-                Type = (string)found?["type"],
             };
         }
     }
@@ -110,7 +109,7 @@ namespace VkNet.Model
             {
                 new Attachment
                 {
-                    Instance = new Document { Id = (long?)doc["id"], OwnerId = (long?)doc["owner_id"], Title = (string)doc["title"], Url = (string)doc["url"] }
+                    Instance = new Document { Id = (long?)doc["id"], OwnerId = (long?)doc["owner_id"] }
                 }
             };
         }
@@ -128,7 +127,7 @@ namespace VkNet.Model
         /// <summary>wall.post: returns the new post's id.</summary>
         public long Post(WallPostParams @params)
         {
-            var attachments = @params.Attachments?.Where(a => a != null).Select(a => a.ToString()).ToList();
+            var attachments = @params.Attachments?.Select(a => a.ToString()).ToList();
             var parameters = new Dictionary<string, string>
             {
                 ["owner_id"] = @params.OwnerId?.ToString(),

@@ -20,8 +20,6 @@ namespace VkNet.Model
     public class ResolvedScreenName
     {
         public long? Id { get; set; }
-
-        public string Type { get; set; }
     }
 
     /// <summary>Answer of photos/docs.getWallUploadServer.</summary>
@@ -31,8 +29,7 @@ namespace VkNet.Model
 
         internal static VkUploadServer From(JToken response)
         {
-            var url = (string)response["upload_url"] ?? throw new Exception("The answer has no upload_url");
-            return new VkUploadServer { UploadUrl = new Uri(url) };
+            return new VkUploadServer { UploadUrl = new Uri((string)response["upload_url"]) };
         }
     }
 }
@@ -61,10 +58,6 @@ namespace VkNet.Model.Attachments
 
     public class Document : MediaAttachment
     {
-        public string Title { get; set; }
-
-        public string Url { get; set; }
-
         protected override string TypeName => "doc";
     }
 }

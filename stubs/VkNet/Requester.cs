@@ -50,7 +50,7 @@ namespace VkNet.Model
                 {
                     throw new Exception((string)error["error_msg"] ?? method + " failed");
                 }
-                return json["response"] ?? throw new Exception(method + ": the answer has no response");
+                return json["response"];
             }
         }
 

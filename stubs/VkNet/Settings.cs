@@ -18,17 +18,12 @@ namespace VkNet.Enums.Filters
 
         public static Settings operator |(Settings left, Settings right)
         {
-            return new Settings((left?._value ?? 0) | (right?._value ?? 0));
+            return new Settings(left._value | right._value);
         }
 
         public ulong ToUInt64()
         {
             return _value;
-        }
-
-        public override string ToString()
-        {
-            return _value.ToString();
         }
     }
 }

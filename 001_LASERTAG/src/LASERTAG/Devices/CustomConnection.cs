@@ -53,7 +53,6 @@ namespace LASERTAG.Devices
 
         protected void RiseOnEndPointsChanged()
         {
-            NotifyPropertyChanged("endPoints");
             OnEndPointsChanged?.Invoke(this);
         }
 
