@@ -59,6 +59,21 @@ namespace LASERTAG
             _main.flyout.Content = page;
         }
 
+        /// <summary>
+        /// Перед закрытием скрывает показанную страницу (Pro сохраняет пресеты)
+        /// </summary>
+        private async void MainWindow_Closing(object sender, System.ComponentModel.CancelEventArgs e)
+        {
+            var hidden = shownPage;
+            if (hidden == null)
+                return;
+            e.Cancel = true;
+            shownPage = null;
+            flyout.Content = null;
+            await hidden.OnHide();
+            Dispatcher.BeginInvoke(new Action(Close));
+        }
+
         private void flyout_Navigated(object sender, NavigationEventArgs e)
         {
             while (flyout.CanGoBack)
@@ -113,7 +128,7 @@ namespace LASERTAG
 
         private async void ReadStatistic_Click(object sender, RoutedEventArgs e)
         {
-            if (usbDevice.connectedEndPoint == null)
+            if (usbDevice.connectedEndPoint?.DeviceType != DeviceType.dtTager)
             {
                 await ShowMessage(Properties.Resources.ttProgressError, Properties.Resources.ttStatisticDeviceConnectedToRead, true, false);
                 return;
@@ -123,6 +138,7 @@ namespace LASERTAG
                 Properties.Resources.ttProgressReadStatisticTitle,
                 Properties.Resources.ttProgressReadStatisticBody,
                 Properties.Resources.ttProgressStatisticReadSuccessfull);
+            showSocialPageAgain();
         }
 
         private async void Open_Click(object sender, RoutedEventArgs e)
@@ -133,6 +149,7 @@ namespace LASERTAG
             try
             {
                 game = Game.ReadFromFile(dialog.FileName);
+                showSocialPageAgain();
             }
             catch (Exception ee)
             {
@@ -153,6 +170,19 @@ namespace LASERTAG
             {
                 await ShowMessage(Properties.Resources.ttProgressError, ee.Message, true, false);
             }
+        }
+
+        /// <summary>
+        /// Показанную страницу Facebook или VK показывает заново на текущей игре
+        /// </summary>
+        private void showSocialPageAgain()
+        {
+            var page = shownPage is Pages.Statistic.Facebook ? new Pages.Statistic.Facebook(game)
+                : shownPage is Pages.Statistic.VK ? (CustomPage)new Pages.Statistic.VK(game) : null;
+            if (page == null)
+                return;
+            shownPage = page;
+            flyout.Content = page;
         }
 
         private void Facebook_Click(object sender, RoutedEventArgs e)

@@ -3,16 +3,15 @@ using System;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Threading;
 
 namespace MahApps.Metro.Controls.Dialogs
 {
     public static class DialogManager
     {
-        /// <summary>Shows a small non-modal progress window on the UI thread.</summary>
+        /// <summary>Shows a small progress window on the UI thread; the owner takes no input until it closes.</summary>
         public static Task<ProgressDialogController> ShowProgressAsync(MetroWindow window, string title, string message, bool isCancelable = false)
         {
-            var dispatcher = window?.Dispatcher ?? Application.Current?.Dispatcher ?? Dispatcher.CurrentDispatcher;
+            var dispatcher = window.Dispatcher;
             Func<ProgressDialogController> show = () => ProgressDialogController.Show(window, title, message, isCancelable);
             if (dispatcher.CheckAccess())
             {
@@ -59,7 +58,8 @@ namespace MahApps.Metro.Controls.Dialogs
 
             var controller = new ProgressDialogController(window, bar);
             window.Closing += (sender, e) => e.Cancel = !isCancelable && !controller._closing;
-            window.Closed += (sender, e) => controller._closed = true;
+            window.Closed += (sender, e) => { controller._closed = true; owner.IsEnabled = true; };
+            owner.IsEnabled = false;
             window.Show();
             return controller;
         }

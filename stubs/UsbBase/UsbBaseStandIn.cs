@@ -20,6 +20,10 @@ namespace UsbBase
         public ushort[] Statistic = new ushort[134];
         /// <summary>Every 4-byte command the base received.</summary>
         public List<byte[]> Received = new List<byte[]>();
+        /// <summary>The base takes commands but answers none.</summary>
+        public bool Silent;
+        /// <summary>The port is gone: reading and writing throw, as a vanished serial port's do.</summary>
+        public bool Unplugged;
 
         /// <summary>The base received an IR command: its bytes arrive unasked.</summary>
         public void ReceiveInfrared(params byte[] data)
@@ -36,13 +40,15 @@ namespace UsbBase
 
         public override void Write(byte[] buffer, int offset, int count)
         {
+            if (Unplugged)
+                throw new IOException("The port does not exist.");
             input.AddRange(buffer.Skip(offset).Take(count));
             while (input.Count >= 4)
             {
                 var c = input.Take(4).ToArray();
                 input.RemoveRange(0, 4);
                 Received.Add(c);
-                if (c[0] != 0x6A)
+                if (c[0] != 0x6A || Silent)
                     continue;
                 switch (c[1])
                 {
@@ -74,6 +80,8 @@ namespace UsbBase
         /// <summary>Gives what the base sent; with nothing to give the read times out, as a serial port's does.</summary>
         public override int Read(byte[] buffer, int offset, int count)
         {
+            if (Unplugged)
+                throw new IOException("The port does not exist.");
             lock (output)
             {
                 if (output.Count == 0)

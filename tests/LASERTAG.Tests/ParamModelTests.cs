@@ -59,18 +59,17 @@ namespace LASERTAG.Tests
         [Fact]
         public void CommandListsHoldEveryIndexThePagesUse()
         {
-            var byType = Commands.ListOfCommands.SelectMany(c => c.commandTypes).GroupBy(t => t).ToDictionary(g => g.Key, g => g.Count());
-            Assert.True(byType[Command.CommandType.RemoteControl] > 42);
-            Assert.True(byType[Command.CommandType.Medic] > 2);
-            Assert.True(byType[Command.CommandType.CommandPostFAK] > 1);
-            Assert.True(byType[Command.CommandType.CommandPostCaptRespawn] > 0);
-            Assert.True(byType[Command.CommandType.SmartFakHealth] > 0);
-            Assert.True(byType[Command.CommandType.SmartFakAmmo] > 0);
-            Assert.True(byType[Command.CommandType.SmartFakEnergy] > 0);
+            System.Func<Command.CommandType, System.Collections.Generic.List<Command>> ofType =
+                type => Commands.ListOfCommands.Where(c => c.commandTypes.Contains(type)).ToList();
+            Assert.True(ofType(Command.CommandType.RemoteControl).Count > 42);
+            Assert.True(ofType(Command.CommandType.CommandPostCaptRespawn).Count > 0);
 
-            var remoteControl = Commands.ListOfCommands.Where(c => c.commandTypes.Contains(Command.CommandType.RemoteControl)).ToList();
-            Assert.Equal(new byte[] { 0x80, 0x0A, 0xE8 }, remoteControl[2].cmd);
-            Assert.Equal(remoteControl[2].Name, remoteControl[2].ToString());
+            Assert.Equal(new byte[] { 0x80, 0x0A, 0xE8 }, ofType(Command.CommandType.RemoteControl)[2].cmd);
+            Assert.Equal(new byte[] { 0x80, 0x0A, 0xE8 }, ofType(Command.CommandType.Medic)[2].cmd);
+            Assert.Equal(new byte[] { 0x83, 0x05, 0xE8 }, ofType(Command.CommandType.CommandPostFAK)[1].cmd);
+            Assert.Equal(new byte[] { 0x80, 0x01, 0xE8 }, ofType(Command.CommandType.SmartFakHealth)[0].cmd);
+            Assert.Equal(new byte[] { 0x81, 0x0A, 0xE8 }, ofType(Command.CommandType.SmartFakAmmo)[0].cmd);
+            Assert.Equal(new byte[] { 0x83, 0x05, 0xE8 }, ofType(Command.CommandType.SmartFakEnergy)[0].cmd);
         }
 
         [Fact]

@@ -35,6 +35,25 @@ namespace LASERTAG.Tests
         }
 
         [Fact]
+        public void SearchDropsABaseWhosePortFailsAndFindsItAgain()
+        {
+            var usb = new StandInUSBDevice(DeviceType.dtTank, 7);
+            usb.Search();
+            Assert.True(usb.IsCorrectDevice);
+
+            usb.Base.Unplugged = true;
+            usb.Search();
+            Assert.False(usb.IsCorrectDevice);
+            Assert.Empty(usb.endPoints);
+            Assert.Null(usb.ID);
+
+            usb.Base.Unplugged = false;
+            usb.Search();
+            Assert.True(usb.IsCorrectDevice);
+            Assert.Equal((byte)7, usb.ID);
+        }
+
+        [Fact]
         public void WritingParamsPutsTheirBytesIntoTheDevice()
         {
             var usb = new StandInUSBDevice();
@@ -86,7 +105,7 @@ namespace LASERTAG.Tests
         }
 
         [Fact]
-        public void CommandWithoutEndPointReachesTheBaseAndUnansweredOneFails()
+        public void CommandWithoutEndPointReachesTheBaseAndOneUnansweredOrAnsweredOtherwiseFails()
         {
             var usb = new StandInUSBDevice(0);
             var health = new CommandDeviceParam(ParamType.Devices, -1, 0xEC, "", "", 5)
@@ -105,6 +124,13 @@ namespace LASERTAG.Tests
             usb.Base.Received.Clear();
             Assert.False(usb.sendCommand(unanswered));
             Assert.Equal(10, usb.Base.Received.Count);
+
+            var answeredOtherwise = new CommandDeviceParam(ParamType.PeripheralDevices, -1, 0, "", "", 0)
+            {
+                Command = (x, isWrite) => new byte[] { 0x6A, 0xFF, 0x55, 0xAA },
+                Answer = (x, isWrite) => new byte[] { 0xA3, 0x00, 0x00 }
+            };
+            Assert.False(usb.sendCommand(answeredOtherwise));
         }
 
         [Fact]
@@ -115,10 +141,10 @@ namespace LASERTAG.Tests
             usb.OnDataReceived += data => received.Add(data);
             var parameters = new gen4DeviceParams();
 
-            usb.Base.ReceiveInfrared(0x80, 0x0A, 0xE8);
+            usb.Base.ReceiveInfrared(0x80, 0x0A, 0xE8, 0x83, 0x05, 0xE8);
             Assert.True(usb.writeParam(parameters.pClips));
 
-            Assert.Equal(new byte[] { 0x80, 0x0A, 0xE8 }, Assert.Single(received));
+            Assert.Equal(new[] { new byte[] { 0x80, 0x0A, 0xE8 }, new byte[] { 0x83, 0x05, 0xE8 } }, received);
         }
 
         [Fact]
@@ -129,6 +155,7 @@ namespace LASERTAG.Tests
 
             Assert.True(usb.clearStatistics());
 
+            Assert.Equal(new byte[] { 0x6A, 0xB3, 0x00, 0xB3 }, usb.Base.Received.Last());
             Assert.Equal(0xFF, usb.Base.Memory[0x10]);
         }
     }

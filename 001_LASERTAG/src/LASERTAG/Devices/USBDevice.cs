@@ -48,9 +48,16 @@ namespace LASERTAG.Devices
             {
                 if (stream != null)
                     return;
-                port = new SerialPort(Address, 9600);
-                port.Open();
-                stream = port.BaseStream;
+                try
+                {
+                    port = new SerialPort(Address, 9600);
+                    port.Open();
+                    stream = port.BaseStream;
+                }
+                catch (Exception)
+                {
+                    Close();
+                }
             }
         }
 
@@ -96,7 +103,7 @@ namespace LASERTAG.Devices
         }
 
         /// <summary>
-        /// Передаёт в OnDataReceived байты, пришедшие без запроса
+        /// Передаёт в OnDataReceived байты, пришедшие без запроса, по одной 3-байтной команде
         /// </summary>
         public void readUnasked()
         {
@@ -109,11 +116,15 @@ namespace LASERTAG.Devices
                 try
                 {
                     int count = stream.Read(buffer, 0, buffer.Length);
-                    if (count > 0)
-                        RiseOnDataReceived(buffer.Take(count).ToArray());
+                    for (int i = 0; i < count; i += 3)
+                        RiseOnDataReceived(buffer.Take(count).Skip(i).Take(3).ToArray());
                 }
                 catch (TimeoutException)
                 {
+                }
+                catch (Exception)
+                {
+                    Close();
                 }
             }
         }
@@ -221,7 +232,8 @@ namespace LASERTAG.Devices
         public override bool sendCommand(ICommandParam param)
         {
             byte[] answer;
-            return ExecuteCommand(param.getCommad(), param.getAnswer().Length, out answer);
+            var expected = param.getAnswer();
+            return ExecuteCommand(param.getCommad(), expected.Length, out answer) && answer.SequenceEqual(expected);
         }
 
         public override bool readStatistic(byte index, out ushort value)

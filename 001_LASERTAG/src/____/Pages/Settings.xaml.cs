@@ -18,71 +18,71 @@ namespace LASERTAG.Pages.Devices {
                 new Dictionary<string, ushort>() { { Properties.Resources.ControlPoint_Scenario1, 1 }, { Properties.Resources.ControlPoint_Scenario2, 2 }, { Properties.Resources.ControlPoint_Scenario3, 3 } });
 
         public LASERTAG.Devices.RangeDeviceParam pStartDelay { get; private set; } = new Devices.RangeDeviceParam(
-                Devices.ParamType.PeripheralDevices, -1, 0x2A, "", "", 10, 1, 3599, 1);
+                Devices.ParamType.PeripheralDevices, -1, 0x2A, "", "", 10, 1, 3599, 1, true, true);
 
         public LASERTAG.Devices.ListDeviceParam pLanguage { get; private set; } = new LASERTAG.Devices.ListDeviceParam(
                 Devices.ParamType.PeripheralDevices, -1, 0x28, "", "", 0,
                 new Dictionary<string, ushort>() { { Properties.Resources.ttSettingsRu, 0 }, { Properties.Resources.ttSettingsEn, 1 } });
 
         public LASERTAG.Devices.RangeDeviceParam pScenario1_TimeToCapture { get; private set; } = new Devices.RangeDeviceParam(
-                Devices.ParamType.PeripheralDevices, -1, 0, "", "", 30, 10, 3599, 1);
+                Devices.ParamType.PeripheralDevices, -1, 0, "", "", 30, 10, 3599, 1, true, true);
 
         public LASERTAG.Devices.RangeDeviceParam pScenario1_IRCommand_Delay { get; private set; } = new Devices.RangeDeviceParam(
                 Devices.ParamType.PeripheralDevices, -1, 2, "", "", 4, 0, 9, 1);
 
-        public LASERTAG.Devices.Command pScenario1_IRCommand { get; private set; } =
+        public LASERTAG.Devices.Command pScenario1_IRCommand { get; set; } =
             Commands.FirstOrDefault(c => c.cmd[0] == 0xA0 && c.cmd[1] == 0x32);
 
         public LASERTAG.Devices.RangeDeviceParam pScenario2_TimeToCapture { get; private set; } = new Devices.RangeDeviceParam(
-                Devices.ParamType.PeripheralDevices, -1, 6, "", "", 30, 10, 3599, 1);
+                Devices.ParamType.PeripheralDevices, -1, 6, "", "", 30, 10, 3599, 1, true, true);
 
         public LASERTAG.Devices.RangeDeviceParam pScenario2_IRCommand1_Delay { get; private set; } = new Devices.RangeDeviceParam(
                 Devices.ParamType.PeripheralDevices, -1, 8, "", "", 4, 0, 9, 1);
 
-        public LASERTAG.Devices.Command pScenario2_IRCommand1 { get; private set; } =
+        public LASERTAG.Devices.Command pScenario2_IRCommand1 { get; set; } =
             Commands.FirstOrDefault(c => c.cmd[0] == 0xA0 && c.cmd[1] == 0x32);
 
         public LASERTAG.Devices.RangeDeviceParam pScenario2_HoldTime { get; private set; } = new Devices.RangeDeviceParam(
-                Devices.ParamType.PeripheralDevices, -1, 12, "", "", 30, 1, 3599, 1);
+                Devices.ParamType.PeripheralDevices, -1, 12, "", "", 30, 1, 3599, 1, true, true);
 
         public LASERTAG.Devices.RangeDeviceParam pScenario2_SpeedIncrease { get; private set; } = new Devices.RangeDeviceParam(
-                Devices.ParamType.PeripheralDevices, -1, 14, "", "", 1, 0.01, 99.99, 0.01) {
+                Devices.ParamType.PeripheralDevices, -1, 14, "", "", 1, 0.01, 99.99, 0.01, true, true) {
             ToDataWrite = (x, isBT) => Convert.ToUInt16(x * 100),
             ToData = (x, isBT) => Convert.ToDouble(x) / 100 };
 
-        public LASERTAG.Devices.Command pScenario2_IRCommand2 { get; private set; } =
+        public LASERTAG.Devices.Command pScenario2_IRCommand2 { get; set; } =
             Commands.FirstOrDefault(c => c.cmd[0] == 0xA1 && c.cmd[1] == 0x32);
 
         public LASERTAG.Devices.RangeDeviceParam pScenario2_IRCommand2_Delay { get; private set; } = new Devices.RangeDeviceParam(
-                Devices.ParamType.PeripheralDevices, -1, 18, "", "", 10, 0, 3599, 1);
+                Devices.ParamType.PeripheralDevices, -1, 18, "", "", 10, 0, 3599, 1, true, true);
 
         public LASERTAG.Devices.RangeDeviceParam pScenario2_IRCommand2_ImpulseCount { get; private set; } = new Devices.RangeDeviceParam(
                 Devices.ParamType.PeripheralDevices, -1, 20, "", "", 3, 1, 30, 1);
 
         public LASERTAG.Devices.RangeDeviceParam pScenario3_HP { get; private set; } = new Devices.RangeDeviceParam(
-                Devices.ParamType.PeripheralDevices, -1, 22, "", "", 1000, 1, 9999, 1);
+                Devices.ParamType.PeripheralDevices, -1, 22, "", "", 1000, 1, 9999, 1, true, true);
 
         public LASERTAG.Devices.ListDeviceParam pScenario3_Team { get; private set; } = new Devices.ListDeviceParam(
                 Devices.ParamType.PeripheralDevices, -1, 24, "", "", 1,
                 new Dictionary<string, ushort>() { { Properties.Resources.ttSwitchOff, 0 }, { Properties.Resources.teamColor_Red, 1 }, { Properties.Resources.teamColor_Blue, 2 }, { Properties.Resources.teamColor_Yellow, 3 }, { Properties.Resources.teamColor_Green, 4 } });
 
         public LASERTAG.Devices.RangeDeviceParam pScenario3_HPRestore_Delay { get; private set; } = new Devices.RangeDeviceParam(
-                Devices.ParamType.PeripheralDevices, -1, 26, "", "", 5, 1, 3599, 1);
+                Devices.ParamType.PeripheralDevices, -1, 26, "", "", 5, 1, 3599, 1, true, true);
 
         public LASERTAG.Devices.RangeDeviceParam pScenario3_HPRestore_Speed { get; private set; } = new Devices.RangeDeviceParam(
-                Devices.ParamType.PeripheralDevices, -1, 28, "", "", 10, 1, 9999, 1);
+                Devices.ParamType.PeripheralDevices, -1, 28, "", "", 10, 1, 9999, 1, true, true);
 
         public LASERTAG.Devices.RangeDeviceParam pScenario3_IRCommand1_Delay { get; private set; } = new Devices.RangeDeviceParam(
                 Devices.ParamType.PeripheralDevices, -1, 30, "", "", 4, 0, 9, 1);
 
-        public LASERTAG.Devices.Command pScenario3_IRCommand1 { get; private set; } =
+        public LASERTAG.Devices.Command pScenario3_IRCommand1 { get; set; } =
             Commands.FirstOrDefault(c => c.cmd[0] == 0xA0 && c.cmd[1] == 0x32);
 
-        public LASERTAG.Devices.Command pScenario3_IRCommand2 { get; private set; } =
+        public LASERTAG.Devices.Command pScenario3_IRCommand2 { get; set; } =
             Commands.FirstOrDefault(c => c.cmd[0] == 0xA1 && c.cmd[1] == 0x32);
 
         public LASERTAG.Devices.RangeDeviceParam pScenario3_IRCommand2_Delay { get; private set; } = new Devices.RangeDeviceParam(
-                Devices.ParamType.PeripheralDevices, -1, 36, "", "", 10, 0, 3599, 1);
+                Devices.ParamType.PeripheralDevices, -1, 36, "", "", 10, 0, 3599, 1, true, true);
 
         public LASERTAG.Devices.RangeDeviceParam pScenario3_IRCommand2_ImpulseCount { get; private set; } = new Devices.RangeDeviceParam(
                 Devices.ParamType.PeripheralDevices, -1, 38, "", "", 3, 1, 30, 1);

@@ -36,10 +36,10 @@ namespace LASERTAG.Pages.Devices
             nameof(Resources.ttSendingFrequencyCaption), string.Empty, 6, GetIntervalDictionary());
         public RangeDeviceParam pScenario1_ImpulseCount { get; private set; } = new RangeDeviceParam(ParamType.PeripheralDevices, -1, 3,
             nameof(Resources.ttNumberOfPulsesCaption), string.Empty, 1, 1, 30, 1);
-        public Command pScenario1_Command_Radiation { get; private set; } = Commands.FirstOrDefault(c => c.cmd[0] == 0xA0 && c.cmd[1] == 0x32);
-        public Command pScenario1_Command_Treatment { get; private set; } = Commands.FirstOrDefault(c => c.cmd[0] == 0x83 && c.cmd[1] == 0x05);
-        public Command pScenario1_Command_Ammo { get; private set; } = Commands.FirstOrDefault(c => c.cmd[0] == 0x81 && c.cmd[1] == 0x32);
-        public Command pScenario1_Command_Anomaly { get; private set; } = Commands.FirstOrDefault(c => c.cmd[0] == 0xA1 && c.cmd[1] == 0x32);
+        public Command pScenario1_Command_Radiation { get; set; } = Commands.FirstOrDefault(c => c.cmd[0] == 0xA0 && c.cmd[1] == 0x32);
+        public Command pScenario1_Command_Treatment { get; set; } = Commands.FirstOrDefault(c => c.cmd[0] == 0x83 && c.cmd[1] == 0x05);
+        public Command pScenario1_Command_Ammo { get; set; } = Commands.FirstOrDefault(c => c.cmd[0] == 0x81 && c.cmd[1] == 0x32);
+        public Command pScenario1_Command_Anomaly { get; set; } = Commands.FirstOrDefault(c => c.cmd[0] == 0xA1 && c.cmd[1] == 0x32);
         #endregion
 
         #region Scenario 2
@@ -60,21 +60,21 @@ namespace LASERTAG.Pages.Devices
             nameof(Resources.ScenarioPeriodic_Interval), string.Empty, 6, GetIntervalDictionary());
         public RangeDeviceParam pScenario2_ImpulseCount { get; private set; } = new RangeDeviceParam(ParamType.PeripheralDevices, -1, 18,
             nameof(Resources.ScenarioPeriodic_ImpulsesCount), string.Empty, 1, 1, 30, 1);
-        public Command pScenario2_Command_Treatment { get; private set; } = Commands.FirstOrDefault(c => c.cmd[0] == 0xB4 && c.cmd[1] == 0x00);
+        public Command pScenario2_Command_Treatment { get; set; } = Commands.FirstOrDefault(c => c.cmd[0] == 0xB4 && c.cmd[1] == 0x00);
         #endregion
 
         #region Scenario 3
         public BoolDeviceParam pScenario3_RadiationDelay { get; private set; } = new BoolDeviceParam(ParamType.PeripheralDevices, -1, 21,
             nameof(Resources.ScenarioContactLess_RadiationDelay), string.Empty, 5, 0, 255, 1, null, 0,
             true, false, false);
-        public Command pScenario3_Command_Radiation { get; private set; } = Commands.FirstOrDefault(c => c.cmd[0] == 0xA0 && c.cmd[1] == 0x32);
+        public Command pScenario3_Command_Radiation { get; set; } = Commands.FirstOrDefault(c => c.cmd[0] == 0xA0 && c.cmd[1] == 0x32);
         public RangeDeviceParam pScenario3_HoldTime { get; private set; } = new RangeDeviceParam(ParamType.PeripheralDevices, -1, 24,
             nameof(Resources.ScenarioContactLess_HoldTime), string.Empty, 30, 1, 5999, 1, false, true);
         public ListDeviceParam pScenario3_Interval { get; private set; } = new ListDeviceParam(ParamType.PeripheralDevices, -1, 26,
             nameof(Resources.ScenarioContactLess_Interval), string.Empty, 6, GetIntervalDictionary());
         public RangeDeviceParam pScenario3_ImpulseCount { get; private set; } = new RangeDeviceParam(ParamType.PeripheralDevices, -1, 27,
             nameof(Resources.ScenarioContactLess_ImpulsesCount), string.Empty, 1, 1, 30, 1);
-        public Command pScenario3_Command_Treatment { get; private set; } = Commands.FirstOrDefault(c => c.cmd[0] == 0xB4 && c.cmd[1] == 0x00);
+        public Command pScenario3_Command_Treatment { get; set; } = Commands.FirstOrDefault(c => c.cmd[0] == 0xB4 && c.cmd[1] == 0x00);
         #endregion
 
         public UniversalPoint() : base()
