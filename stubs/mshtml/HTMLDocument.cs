@@ -1,16 +1,22 @@
-// Plain stand-in for the mshtml renderer (not rebuildable here): a real WebBrowser
-// document is not this type, so "Document as HTMLDocument" yields null at run time.
+// Plain stand-in for the mshtml renderer (not rebuildable here): the two MSHTML dispatch interfaces that
+// VKSignInHelper reads, declared with MSHTML's interface and dispatch ids, so a WebBrowser's document casts to them.
+using System.Runtime.InteropServices;
+
 namespace mshtml
 {
-    /// <summary>An HTML document holding one root element.</summary>
-    public class HTMLDocument
+    /// <summary>IHTMLDocument3: the document's root element.</summary>
+    [ComImport, Guid("3050F485-98B5-11CF-BB82-00AA00BDCE0B"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
+    public interface HTMLDocument
     {
-        public IHTMLElement documentElement { get; } = new IHTMLElement();
+        [DispId(1075)]
+        IHTMLElement documentElement { get; }
     }
 
-    /// <summary>An element whose markup can be read and replaced.</summary>
-    public class IHTMLElement
+    /// <summary>IHTMLElement: an element whose markup can be read and replaced.</summary>
+    [ComImport, Guid("3050F1FF-98B5-11CF-BB82-00AA00BDCE0B"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
+    public interface IHTMLElement
     {
-        public string innerHTML { get; set; } = string.Empty;
+        [DispId(-2147417086)]
+        string innerHTML { get; set; }
     }
 }

@@ -32,6 +32,7 @@ namespace LASERTAG.Tests
             Assert.Contains("client_id=" + FB.AppId + "&", url);
             Assert.Contains("redirect_uri=" + Uri.EscapeDataString(FB.RedirectUrl), FB.LoginUrl.AbsoluteUri);
             Assert.Contains("response_type=token", url);
+            Assert.Contains("pages_read_engagement,pages_manage_posts", url);
             Assert.StartsWith(url, FB.LoginUrlWithReauth.ToString());
             Assert.Contains("auth_type=reauthenticate", FB.LoginUrlWithReauth.ToString());
         }

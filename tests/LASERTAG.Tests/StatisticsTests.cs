@@ -42,6 +42,7 @@ namespace LASERTAG.Tests
             read.ReadStatistic(usb, (done, count) => { lastDone = done; lastCount = count; });
 
             Assert.Equal(12, read.GamerID);
+            Assert.Equal(string.Format(Properties.Resources.ttStatisticDefGamerName, 12), read.Name);
             Assert.Equal(2, read.TeamColor);
             Assert.Equal(15, read.WiaponDamage);
             Assert.Equal(3, read.TagerType);
@@ -52,15 +53,20 @@ namespace LASERTAG.Tests
             Assert.Equal(1, read.Hits[127]);
             Assert.Equal(138, lastDone);
             Assert.Equal(138, lastCount);
+
+            var named = new Gamer(new Game()) { Name = "Anna" };
+            named.ReadStatistic(usb, (done, count) => { });
+            Assert.Equal("Anna", named.Name);
         }
 
         [Fact]
         public void ReadStatisticFailsWhenTheBaseStopsAnswering()
         {
             var usb = new StandInUSBDevice();
-            usb.Base.Statistic = new ushort[10];
+            usb.Base.Silent = true;
 
-            Assert.ThrowsAny<Exception>(() => new Gamer(new Game()).ReadStatistic(usb, (done, count) => { }));
+            var error = Assert.Throws<Exception>(() => new Gamer(new Game()).ReadStatistic(usb, (done, count) => { }));
+            Assert.Equal(Properties.Resources.ttConnectionIsLost, error.Message);
         }
 
         [Fact]
@@ -142,7 +148,6 @@ namespace LASERTAG.Tests
 
             Assert.Equal("Anna", game.GamerNameByID(1));
             Assert.Equal(string.Format(Properties.Resources.ttStatisticDefGamerName, 9), game.GamerNameByID(9));
-            Assert.Contains("9", game.GamerNameByID(9));
         }
     }
 }

@@ -72,6 +72,8 @@ namespace LASERTAG.Models
                 progress(++done, StatisticReadCount);
             }
             GamerID = (byte)parameters.pGamerID.Data;
+            if (string.IsNullOrEmpty(Name))
+                Name = Game.GamerNameByID(GamerID);
             TeamColor = (byte)parameters.pTeamColor.Data;
             var damageIndex = parameters.pDamage.Data;
             WiaponDamage = damageIndex < damageByIndex.Length ? damageByIndex[damageIndex] : damageIndex;

@@ -30,7 +30,7 @@ namespace LASERTAG.Social
             {
                 return new Uri("https://www.facebook.com/dialog/oauth?client_id=" + Uri.EscapeDataString(AppId) +
                                "&redirect_uri=" + Uri.EscapeDataString(RedirectUrl) +
-                               "&response_type=token&scope=pages_show_list,pages_manage_posts,publish_to_groups");
+                               "&response_type=token&scope=pages_show_list,pages_read_engagement,pages_manage_posts,publish_to_groups");
             }
         }
 

@@ -35,32 +35,44 @@ namespace LASERTAG.Pages.Statistic
 
         private async void Share_Click(object sender, RoutedEventArgs e)
         {
-            var xmlFile = Path.Combine(Path.GetTempPath(), "LASERTAG_statistic.xml");
-            var jpegFile = Path.ChangeExtension(xmlFile, ".jpg");
-            game.WriteToFile(xmlFile);
-            using (var file = File.Create(jpegFile))
+            ProgressDialogController controller = null;
+            try
             {
-                var encoder = new JpegBitmapEncoder();
-                encoder.Frames.Add(BitmapFrame.Create(Facebook.CaptureScreen(sharingContentPage, 300, 300)));
-                encoder.Save(file);
-            }
+                var xmlFile = Path.Combine(Path.GetTempPath(), "LASERTAG_statistic.xml");
+                var jpegFile = Path.ChangeExtension(xmlFile, ".jpg");
+                var fileName = game.FileName;
+                game.WriteToFile(xmlFile);
+                game.FileName = fileName;
+                using (var file = File.Create(jpegFile))
+                {
+                    var encoder = new JpegBitmapEncoder();
+                    encoder.Frames.Add(BitmapFrame.Create(Facebook.CaptureScreen(sharingContentPage, 300, 300)));
+                    encoder.Save(file);
+                }
 
-            var auth = await global::Social.APIVK.Authorize(MainWindow._main.browser, MainWindow._main.browserContainer, token);
-            if (auth.Result != global::Social.SocialPublishAuthorizeResultEnum.Success)
+                var auth = await global::Social.APIVK.Authorize(MainWindow._main.browser, MainWindow._main.browserContainer, token);
+                if (auth.Result != global::Social.SocialPublishAuthorizeResultEnum.Success)
+                {
+                    await MainWindow.ShowMessage(Properties.Resources.ttProgressError, auth.Result.ToString(), true, false);
+                    return;
+                }
+                token = auth.Token ?? token;
+
+                controller = await DialogManager.ShowProgressAsync(MainWindow._main, Properties.Resources.ttProgressVKShareTitle, Properties.Resources.ttProgressVKShareBody, false);
+                var posted = await global::Social.APIVK.Post(Group, Message, Properties.Resources.ttStatistic, xmlFile, jpegFile);
+                await controller.CloseAsync();
+
+                if (posted)
+                    await MainWindow.ShowMessage(Properties.Resources.ttProgressVKShareSuccessfull, "", true, true);
+                else
+                    await MainWindow.ShowMessage(Properties.Resources.ttProgressError, "", true, false);
+            }
+            catch (Exception ee)
             {
-                await MainWindow.ShowMessage(Properties.Resources.ttProgressError, auth.Result.ToString(), true, false);
-                return;
+                if (controller != null)
+                    await controller.CloseAsync();
+                await MainWindow.ShowMessage(Properties.Resources.ttProgressError, ee.Message, true, false);
             }
-            token = auth.Token ?? token;
-
-            var controller = await DialogManager.ShowProgressAsync(MainWindow._main, Properties.Resources.ttProgressVKShareTitle, Properties.Resources.ttProgressVKShareBody, false);
-            var posted = await global::Social.APIVK.Post(Group, Message, Properties.Resources.ttStatistic, xmlFile, jpegFile);
-            await controller.CloseAsync();
-
-            if (posted)
-                await MainWindow.ShowMessage(Properties.Resources.ttProgressVKShareSuccessfull, "", true, true);
-            else
-                await MainWindow.ShowMessage(Properties.Resources.ttProgressError, "", true, false);
         }
 
         private void ChangeUser_Click(object sender, RoutedEventArgs e)
