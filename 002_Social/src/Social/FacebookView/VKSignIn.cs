@@ -70,7 +70,8 @@ namespace Social
 			}
 			finally
 			{
-				_loginCompletedCallback?.Invoke(result);
+				if (_webBrowser.Source.AbsolutePath == "/blank.html")
+					_loginCompletedCallback?.Invoke(result);
 
 				_webBrowser.Visibility = Visibility.Visible;
 			}
@@ -154,8 +155,8 @@ namespace Social
 			try
 			{
 				var dt = (DateTime.UtcNow - TimeSpan.FromDays(1));
-				var cookieString = string.Format("{0}=; expires={1}; path=/; domain=.facebook.com",
-					name, dt.ToString("R")); // RFC1123
+				var cookieString = string.Format("{0}=; expires={1}; path=/; domain={2}",
+					name, dt.ToString("R"), url.Host); // RFC1123
 				Application.SetCookie(url, cookieString);
 			}
 			catch (Exception)

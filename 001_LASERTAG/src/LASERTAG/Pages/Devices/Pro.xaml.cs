@@ -64,7 +64,7 @@ namespace LASERTAG.Pages.Devices
                 for (int i = 0; i < 12; i++)
                 {
                     char charInPresetName = (i < v.PresetName.Length) ? v.PresetName[i] : ' ';
-                    byte charInPresetNameCode = convertDictionary.ContainsKey(charInPresetName) ? convertDictionary[charInPresetName] : Convert.ToByte(charInPresetName);
+                    byte charInPresetNameCode = convertDictionary.ContainsKey(charInPresetName) ? convertDictionary[charInPresetName] : (charInPresetName <= 255 ? Convert.ToByte(charInPresetName) : (byte)' ');
                     ddp = new RangeDeviceParam(ParamType.PeripheralDevices, -1, (byte)(i + addr), "", "", charInPresetNameCode);
                     parameters.Add(ddp);
                 }

@@ -126,6 +126,7 @@ namespace LASERTAG.Pages.Devices
 
         private async void Read_Click(object sender, System.Windows.RoutedEventArgs e)
         {
+            tbStat.Text = "";
             await usbDevice.writeParamsToEndPointAsync(new List<Devices.DeviceParam>(), Devices.CustomConnection.ActionType.WriteSettings,
                 (controller, idx, count) => ReadStat(0x10),
                 Resources.ttProgressReadStatisticTitle, //Title
