@@ -233,7 +233,7 @@ namespace LASERTAG.Devices
         {
             byte[] answer;
             var expected = param.getAnswer();
-            return ExecuteCommand(param.getCommad(), expected.Length, out answer) && answer.SequenceEqual(expected);
+            return ExecuteCommand(param.getCommand(), expected.Length, out answer) && answer.SequenceEqual(expected);
         }
 
         public override bool readStatistic(byte index, out ushort value)

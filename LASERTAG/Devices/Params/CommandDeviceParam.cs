@@ -9,7 +9,7 @@ namespace LASERTAG.Devices {
 
         }
 
-        public byte[] getCommad() => Command(this, true);
+        public byte[] getCommand() => Command(this, true);
         public byte[] getAnswer() => Answer(this, true);
     }
 
@@ -24,7 +24,7 @@ namespace LASERTAG.Devices {
         }
 
 
-        public byte[] getCommad() => Command(this, true);
+        public byte[] getCommand() => Command(this, true);
         public byte[] getAnswer() => Answer(this, true);
     }
 
@@ -39,7 +39,7 @@ namespace LASERTAG.Devices {
             Values = values;
         }
 
-        public byte[] getCommad() => Command(this, true);
+        public byte[] getCommand() => Command(this, true);
         public byte[] getAnswer() => Answer(this, true);
     }
 }

@@ -13,7 +13,7 @@ namespace LASERTAG.Devices {
     }
 
     public interface ICommandParam {
-        byte[] getCommad();
+        byte[] getCommand();
         byte[] getAnswer();
     }
 
