@@ -9,13 +9,12 @@ namespace LASERTAG.Devices
 
         private static byte[] ShotFromRaw(ushort raw16)
         {
-            var tmp = new uint[1] { ((uint)raw16) << 2 };
-            tmp[0] = Rev16(tmp[0]);
+            var tmp = Rev16((uint)raw16 << 2);
             return new[]
             {
-                (byte)(tmp[0] & 0xFF),
-                (byte)((tmp[0] >> 8) & 0xFF),
-                (byte)((tmp[0] >> 16) & 0xFF),
+                (byte)(tmp & 0xFF),
+                (byte)((tmp >> 8) & 0xFF),
+                (byte)((tmp >> 16) & 0xFF),
             };
         }
 
@@ -32,7 +31,7 @@ namespace LASERTAG.Devices
             return ShotFromRaw(raw);
         }
 
-        /// <summary>Ontvangen kogel.</summary>
+        /// <summary>Parses a received shot packet.</summary>
         public static bool TryParseReceivedShot(byte[] payload, out int playerId, out int teamIndex, out int damageCodeIndex)
         {
             playerId = 0;
@@ -47,7 +46,7 @@ namespace LASERTAG.Devices
             ushort raw = (ushort)(tmp >> 2);
             damageCodeIndex = raw & 0xF;
             teamIndex = (raw >> 4) & 0x3;
-            playerId = (int)((raw >> 6) & 0x7F);
+            playerId = (raw >> 6) & 0x7F;
             return true;
         }
     }

@@ -231,7 +231,7 @@ namespace LASERTAG.Devices
                 });
             pHostageBacklightLevel.Command = (x,isWrite) =>
                 {
-                    return isWrite ? new byte[4]{0x6A, 0xA3, 0x0E, (x as ListCommandDeviceParam).DataL} : null;
+                    return isWrite ? new byte[4]{0x6A, 0xA3, 0x0E, x.DataL} : null;
                 };
             pHostageBacklightLevel.Answer = (x, isWrite) =>
                 {
@@ -241,7 +241,7 @@ namespace LASERTAG.Devices
             AddBoolCommandParam(ParamType.Devices, 0x08, 0x0F, "HostageFriendlyFire", "Комплект \"Заложник\": Режим \"дружественного\" огня", 0, 0, 1, 1, 1, 0, false, false);
             pHostageFriendlyFire.Command = (x, isWrite) =>
             {
-                return isWrite ? new byte[4] { 0x6A, 0xA3, 0x0F, (x as BoolCommandDeviceParam).DataL } : null;
+                return isWrite ? new byte[4] { 0x6A, 0xA3, 0x0F, x.DataL } : null;
             };
             pHostageFriendlyFire.Answer = (x, isWrite) =>
             {
@@ -282,7 +282,7 @@ namespace LASERTAG.Devices
                 });
             pZhiletCoeff.Command = (x, isWrite) =>
                 {
-                    return isWrite ? new byte[4]{0x6A, 0xA3, 0x40, (x as ListCommandDeviceParam).DataL} : null;
+                    return isWrite ? new byte[4]{0x6A, 0xA3, 0x40, x.DataL} : null;
                 };
             pZhiletCoeff.Answer = (x, isWrite) =>
                 {

@@ -160,7 +160,7 @@ namespace LASERTAG.Devices.Statistic
             if (!Gamers.Contains(gamer))
                 Application.Current.Dispatcher.Invoke(() => { Gamers.Add(gamer); });
             Recalc();
-            progress(138, 138);
+            progress(Gamer.StatisticReadCount, Gamer.StatisticReadCount);
         }
 
         public static Game ReadFromFile(string FileName)
@@ -373,7 +373,7 @@ namespace LASERTAG.Devices.Statistic
                     xAttr.Value = i.ToString();
                     xAttr = xDoc.CreateAttribute("Hits");
                     xHit.Attributes.Append(xAttr);
-                    xAttr.Value = gamer.Hits[(byte)i].ToString();
+                    xAttr.Value = gamer.Hits[i].ToString();
                 }
             }
             Directory.CreateDirectory(Path.GetDirectoryName(FileName));

@@ -279,13 +279,13 @@ namespace LASERTAG.Pages.Devices
         {
             Func<CommandDeviceParam, bool, byte[]> DataCommand = delegate(CommandDeviceParam x, bool isWrite)
             {
-                if ((!isWrite)) { return null; }
+                if (!isWrite) { return null; }
                 return new byte[] { 0x6A, 0xA3, x.Address, x.DataL };
             };
 
             Func<CommandDeviceParam, bool, byte[]> DataAnswer = delegate(CommandDeviceParam x, bool isWrite)
             {
-                if ((!isWrite)) { return null; }
+                if (!isWrite) { return null; }
                 return new byte[] { 0xA3, x.Address, x.DataL};
             };
 

@@ -97,7 +97,7 @@ namespace LASERTAG.Pages.Devices {
 
         public static List<Devices.Command> Commands => Devices.Commands.ListOfCommands;
 
-        private bool[] commandEnabledInfo = Enumerable.Repeat(true, 0 + 1 + 2 + 1 + 1).ToArray();
+        private bool[] commandEnabledInfo = Enumerable.Repeat(true, 5).ToArray();
         public bool pScenario1_IRCommand_IsEnabled {
             get => commandEnabledInfo[0];
             set {

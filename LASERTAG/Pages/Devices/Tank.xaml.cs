@@ -67,8 +67,8 @@ namespace LASERTAG.Pages.Devices
 
             device_params.Add(new Devices.CommandDeviceParam(Devices.ParamType.PeripheralDevices, -1, 0,"", "", 0, 0, 0, 1)
             {
-                Command = (x, isWrite) => ((byte[])(new byte[] { 0x6a, 0xa3, 0xEE, 0xEE })),
-                Answer = (x, isWrite) => (new byte[] { })
+                Command = (x, isWrite) => new byte[] { 0x6a, 0xa3, 0xEE, 0xEE },
+                Answer = (x, isWrite) => new byte[] { }
             });
 
             await usbDevice.writeParamsToEndPoint(device_params);
@@ -89,7 +89,7 @@ namespace LASERTAG.Pages.Devices
                     Dispatcher.Invoke(() => tbStat.Text = Resources.ttTankStatistcNoData);
                 return;
             }
-            cmd = new byte[] { 0x6A, 0xA4, (byte)(++addr), 232 };
+            cmd = new byte[] { 0x6A, 0xA4, ++addr, 232 };
             if (!usbDevice.ExecuteCommand(cmd, 3, out rx2, 250, 10)) throw new Exception(Resources.ttConnectionIsLost);
             if (rx2[0] != 0xa4 || rx2[1] != addr) throw new Exception(Resources.ttNoResponseFromUSBBase);
 

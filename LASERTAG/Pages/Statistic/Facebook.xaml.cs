@@ -78,7 +78,7 @@ namespace LASERTAG.Pages.Statistic
 
 
 
-            return (rtb);
+            return rtb;
         }
 
         private async void Facebook_Loaded(object sender, RoutedEventArgs e)
@@ -243,7 +243,7 @@ namespace LASERTAG.Pages.Statistic
 
             foreach (var group in groups)
             {
-                var img = null as BitmapImage;
+                BitmapImage img = null;
                 if (group.picture != null)
                     if (group.picture.data != null)
                     {
