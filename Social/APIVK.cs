@@ -196,10 +196,10 @@ namespace Social
 
 					var attachDoc = webClient.UploadFile(documentUploadServer.UploadUrl, fileDoc);
 
-					var dosc = _api.Docs.Save(Encoding.ASCII.GetString(attachDoc), attach);
+					var docs = _api.Docs.Save(Encoding.ASCII.GetString(attachDoc), attach);
 
 					attachments.Add(wallPhoto[0]);
-					attachments.Add(dosc[0].Instance);
+					attachments.Add(docs[0].Instance);
 
 					_api.Wall.Post(new WallPostParams
 					{

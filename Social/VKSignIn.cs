@@ -43,10 +43,10 @@ namespace Social
                  * NOTE: Вставляем парамет "hidden" в первый попавшийся класс "i j k".
                  */
 				var innerHtml = doc.documentElement.innerHTML;
-				var hiddingBoxClassIndex = innerHtml.IndexOf("class=\"i j k\"");
-				if (hiddingBoxClassIndex > -1)
+				var hidingBoxClassIndex = innerHtml.IndexOf("class=\"i j k\"");
+				if (hidingBoxClassIndex > -1)
 				{
-					innerHtml = innerHtml.Insert(hiddingBoxClassIndex, "hidden=\"true\" ");
+					innerHtml = innerHtml.Insert(hidingBoxClassIndex, "hidden=\"true\" ");
 					doc.documentElement.innerHTML = innerHtml;
 				}
 

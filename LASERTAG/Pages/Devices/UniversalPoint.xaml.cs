@@ -89,12 +89,12 @@ namespace LASERTAG.Pages.Devices
         private static Dictionary<string, ushort> GetIntervalDictionary()
         {
             Dictionary<string, ushort> dictionary = new Dictionary<string, ushort>();
-            for (ushort list = 1; list <= 255; list++)
+            for (ushort interval = 1; interval <= 255; interval++)
             {
-                if (list < 6)
-                    dictionary.Add(string.Format("{0} {1}", list * 10, Resources.ttEdIzmSec), list);
+                if (interval < 6)
+                    dictionary.Add(string.Format("{0} {1}", interval * 10, Resources.ttEdIzmSec), interval);
                 else
-                    dictionary.Add(string.Format("{0} {1} {2} {3}", (list * 10) / 60, Resources.ttEdIzmMin, (list * 10) % 60, Resources.ttEdIzmSec), list);
+                    dictionary.Add(string.Format("{0} {1} {2} {3}", (interval * 10) / 60, Resources.ttEdIzmMin, (interval * 10) % 60, Resources.ttEdIzmSec), interval);
             }
             return dictionary;
         }

@@ -227,10 +227,10 @@ namespace LASERTAG.Pages.Statistic
         {
             ApplicationEx.InvokeOnUIThread(() => { UserGroups.Clear(); });
 
-            var gt = FB.Get("me/accounts", new i<string[]>(new[] { "name", "id", "picture", "access_token" }));
+            var accountsTask = FB.Get("me/accounts", new i<string[]>(new[] { "name", "id", "picture", "access_token" }));
             var groupsTask = FB.Get("me/groups", new i<string[]>(new[] { "name", "id", "picture", "access_token" }));
 
-            dynamic accounts = await gt;
+            dynamic accounts = await accountsTask;
             addGroups(accounts.data);
 
             dynamic groups = await groupsTask;
