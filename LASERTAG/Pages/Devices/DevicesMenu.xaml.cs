@@ -8,7 +8,7 @@ using MahApps.Metro.Controls;
 namespace LASERTAG.Pages.Devices
 {
     /// <summary>
-    /// DevicesMenu.xaml 的交互逻辑
+    /// Логика взаимодействия для DevicesMenu.xaml
     /// </summary>
     public partial class DevicesMenu : CustomPage
     {
