@@ -114,7 +114,7 @@ namespace Social
 
 						Application.Current.Dispatcher.Invoke(() => { browserContainer.Visibility = Visibility.Collapsed; });
 
-						isTokenValid = await ValidateToken(_api, authorizeResult.Token);
+						isAuthorized = isTokenValid = await ValidateToken(_api, authorizeResult.Token);
 					}
 				}
 				catch (Exception)
@@ -189,7 +189,7 @@ namespace Social
 					var wallUploadServer = _api.Photo.GetWallUploadServer();
 					var documentUploadServer = _api.Docs.GetWallUploadServer();
 
-					var webClient = new WebClient();
+					using var webClient = new WebClient();
 					var image = webClient.UploadFile(wallUploadServer.UploadUrl, fileImage);
 
 					var wallPhoto = _api.Photo.SaveWallPhoto(Encoding.ASCII.GetString(image), null);
