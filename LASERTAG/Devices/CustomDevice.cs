@@ -45,12 +45,12 @@ namespace LASERTAG.Devices
         public abstract bool ExecuteCommand(byte[] command, int answerLength, out byte[] answer, int waitTime = 250, int RepeatCount = 10);
 
         private bool _deviceIsConnected;
-        public bool DeviceIsConnected { get { return _deviceIsConnected; } set { _deviceIsConnected = value; NotifyPropertyChanged("DeviceIsConnected"); } }
+        public bool DeviceIsConnected { get { return _deviceIsConnected; } set { _deviceIsConnected = value; NotifyPropertyChanged("DeviceIsConnected"); NotifyPropertyChanged("FoundDeviceInfo"); } }
         private string _deviceInfo; //если устройство обнаружено, но устройство не является компьютерным оружием
         public string DeviceInfo
         {
             get { return _deviceInfo; }
-            set { _deviceInfo = value; NotifyPropertyChanged("DeviceInfo"); }
+            set { _deviceInfo = value; NotifyPropertyChanged("DeviceInfo"); NotifyPropertyChanged("FoundDeviceInfo"); }
         }
         private DeviceType _deviceType;
         public DeviceType DeviceType

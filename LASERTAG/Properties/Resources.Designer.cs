@@ -4601,6 +4601,12 @@ namespace LASERTAG.Properties {
             }
         }
         
+        public static string ttTankAllowedIDError {
+            get {
+                return ResourceManager.GetString("ttTankAllowedIDError", resourceCulture);
+            }
+        }
+        
         public static string ttTankIgnore {
             get {
                 return ResourceManager.GetString("ttTankIgnore", resourceCulture);

@@ -82,7 +82,7 @@ namespace LASERTAG.Tests
             a.Damage = 50;
             a.GameTime = TimeSpan.FromSeconds(754);
             gamer(game, "Boris", 2, 1, 80, 1, 8, 3, 2).WiaponDamage = 75;
-            gamer(game, "Vera", 3, 1, 0);
+            gamer(game, "Vera", 3, 1, 0).WiaponDamage = 16;
             var file = Path.Combine(Path.GetTempPath(), "LASERTAG.Tests." + Guid.NewGuid().ToString("N"), "game.xml");
             try
             {
@@ -95,7 +95,7 @@ namespace LASERTAG.Tests
                 Assert.Null(read.Gamers[1].Email);
                 Assert.Equal(new[] { 1, 2, 3 }, read.Gamers.Select(g => (int)g.GamerID));
                 Assert.Equal(new[] { 0, 1, 1 }, read.Gamers.Select(g => (int)g.TeamColor));
-                Assert.Equal(new[] { 10, 75, 10 }, read.Gamers.Select(g => g.WiaponDamage));
+                Assert.Equal(new[] { 10, 75, 16 }, read.Gamers.Select(g => g.WiaponDamage));
                 Assert.Equal(new long[] { 4, 100, 3, 1, 60, 50 }, new long[] { ra.TagerType, ra.FireCount, ra.Killed, ra.Medicine, ra.Ammo, ra.Damage });
                 Assert.Equal(TimeSpan.FromSeconds(754), ra.GameTime);
                 Assert.Equal(5, ra.Hits[2]);

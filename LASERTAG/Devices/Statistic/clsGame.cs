@@ -337,7 +337,7 @@ namespace LASERTAG.Devices.Statistic
                         xAttr.Value = "15";
                         break;
                     default:
-                        xAttr.Value = "0";
+                        xAttr.Value = dmg.ToString();
                         break;
                 }
                 xAttr = xDoc.CreateAttribute("TagerType");

@@ -43,6 +43,7 @@ namespace LASERTAG.Pages.Devices
         }
 
         public string _testInfo = "";
+        private int _testInfoNumber;
         public override void OnDataReceived(byte[] data)
         {
             Devices.Command comm = null;
@@ -51,7 +52,8 @@ namespace LASERTAG.Pages.Devices
                 comm = LASERTAG.Devices.Commands.ListOfCommands.FirstOrDefault(x => x.cmd[0] == data[0] && x.cmd[1] == data[1] && x.cmd[2] == data[2]);
             TestInfo = (comm == null)?Resources.ttRemoteControlUnknownCommand: comm.Name;
 
-            Task.Factory.StartNew(()=> { System.Threading.Thread.Sleep(5000); TestInfo = string.Empty; });
+            var shown = ++_testInfoNumber;
+            Task.Delay(5000).ContinueWith(t => { if (shown == _testInfoNumber) TestInfo = string.Empty; });
 
         }
 
@@ -131,7 +133,7 @@ namespace LASERTAG.Pages.Devices
             set
             {
                 _cmds[4] = value;
-                NotifyPropertyChanged("cmdButton1");
+                NotifyPropertyChanged("cmdButton1s");
             }
         }
         public Devices.Command cmdButton2s
@@ -143,7 +145,7 @@ namespace LASERTAG.Pages.Devices
             set
             {
                 _cmds[5] = value;
-                NotifyPropertyChanged("cmdButton2");
+                NotifyPropertyChanged("cmdButton2s");
             }
         }
         public Devices.Command cmdButton3s
@@ -155,7 +157,7 @@ namespace LASERTAG.Pages.Devices
             set
             {
                 _cmds[6] = value;
-                NotifyPropertyChanged("cmdButton3");
+                NotifyPropertyChanged("cmdButton3s");
             }
         }
         public Devices.Command cmdButton4s
@@ -167,7 +169,7 @@ namespace LASERTAG.Pages.Devices
             set
             {
                 _cmds[7] = value;
-                NotifyPropertyChanged("cmdButton4");
+                NotifyPropertyChanged("cmdButton4s");
             }
         }
 

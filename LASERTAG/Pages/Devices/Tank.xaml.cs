@@ -46,7 +46,8 @@ namespace LASERTAG.Pages.Devices
                 }
                 catch
                 {
-
+                    await MainWindow.ShowMessage(Resources.ttProgressError, string.Format(Resources.ttTankAllowedIDError, match.Value), true, false);
+                    return;
                 }
 
             //If allowed == 0, then set all group allowed

@@ -44,7 +44,13 @@ namespace LASERTAG.Pages.Statistic
             this.DataContext = this;
             Loaded += Facebook_Loaded;
 
-            UserInfoUpdated += () => NotifyPropertyChanged("Info");
+            Loaded += (s, e) => UserInfoUpdated += userInfoUpdated;
+            Unloaded += (s, e) => UserInfoUpdated -= userInfoUpdated;
+        }
+
+        private void userInfoUpdated()
+        {
+            NotifyPropertyChanged("Info");
         }
 
         public static System.Windows.Media.Imaging.BitmapSource CaptureScreen(System.Windows.Media.Visual target,
@@ -105,7 +111,7 @@ namespace LASERTAG.Pages.Statistic
 
         public bool isShareEnabled {
             get {
-                return Groups != null && Groups.Count > 0;
+                return Groups != null && Groups.Count > 0 && selectedGroup != null;
             }
         }
 
@@ -202,7 +208,8 @@ namespace LASERTAG.Pages.Statistic
                     catch (Exception ee)
                     {
                         xLog.LogException(ee);
-                        auth = false;
+                        FB.Client.AccessToken = null;
+                        await MainWindow.ShowMessage(Properties.Resources.ttProgressError, ee.Message, true, false);
                     }
                 });
 
